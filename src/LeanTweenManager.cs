@@ -40,8 +40,11 @@ public class LeanTweenManager : MonoBehaviour {
 		btnRect[0] =new LTRect(1060,176,32,7);//PLAY BUTTON
 		btnRect[1] =new LTRect(1060,286,32,7);//tutorial
 		// Slot 22 starts at the same rectangle as slot 1; the main menu moves it to a third row,
-		// 110 below slot 1 (256 to 366).
+		// 110 below slot 1 (256 to 366). Slots 23 and 24, moved only by the grenade states, start
+		// at the same rectangle as slot 22.
 		btnRect[22] =new LTRect(1060,286,32,7);//tutorial
+		btnRect[23] =new LTRect(1060,286,32,7);
+		btnRect[24] =new LTRect(1060,286,32,7);
 		btnRect[2] =new LTRect(40,563,1,1);//Arcade Icon
 		btnRect[3] =new LTRect(613,405,1,1);//Training Icon
 		btnRect[4] =new LTRect(741,405,1,1);//MiusicIcon
@@ -184,8 +187,6 @@ public class LeanTweenManager : MonoBehaviour {
 			
 			case "SHOW_GRENADE":
 			LeanTween.move(btnRect[22],new Vector2(405,510),0.2f).setEase(LeanTweenType.easeOutCirc);
-			// Slots 23 and 24 are never filled in this method, so they are null when these lines
-			// run.
 			LeanTween.move(btnRect[23],new Vector2(480,470),0.2f).setEase(LeanTweenType.easeOutCirc);
 			LeanTween.move(btnRect[24],new Vector2(555,510),0.2f).setEase(LeanTweenType.easeOutCirc);
 			break;
