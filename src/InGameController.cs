@@ -102,8 +102,9 @@ public class InGameController : MonoBehaviour {
 			return;
 		// The stat rows are named after Player's fields.
 		string stat = currentlyHitObject.name;
-		float playerValue = Convert.ToSingle(typeof(Player).GetField(stat).GetValue(currentPlayer));
-		float opponentValue = Convert.ToSingle(typeof(Player).GetField(stat).GetValue(OpponentPlayer));
+		System.Reflection.FieldInfo field = typeof(Player).GetField(stat);
+		float playerValue = Convert.ToSingle(field.GetValue(currentPlayer));
+		float opponentValue = Convert.ToSingle(field.GetValue(OpponentPlayer));
 		if(stat == "BowlingAvg" || stat == "EconomyRate")
 			isPlayerWin = playerValue < opponentValue;
 		else
