@@ -18,7 +18,7 @@ public class PlayerCard : MonoBehaviour {
 	public GameObject playerImage;
 	public GameObject borderObject;
 	public bool callonce;
-	Color color1;
+	Color unselectedColor;
 	public delegate void CurrentState();
 	public CurrentState _currentState;
 	public Animation currentAnimation;
@@ -29,7 +29,7 @@ public class PlayerCard : MonoBehaviour {
 	void Start () 
 	{
 		// Text colour for stat rows that are not selected; the selected row turns white.
-		color1 = new Color(0.596f,0.2627f,0.3098f,1.0f);
+		unselectedColor = new Color(0.596f,0.2627f,0.3098f,1.0f);
 		animationSpeed = 1.0f;
 		if(currentAnimation == null){
 			currentAnimation = transform.animation;
@@ -52,29 +52,29 @@ public class PlayerCard : MonoBehaviour {
 		PlayerName.GetComponent<TextMesh>().text = currentPlayer.PlayerName;
 		
 		
-		string lengthChecker = string.Empty;
+		string padding = string.Empty;
 		// The padding puts short numbers right under each other: "5" gets three spaces, "45" two,
 		// "123" one, longer text none.
-		lengthChecker = returnLengthSpace(currentPlayer.BattingAvg.ToString());
-		BattingAvg.GetComponent<TextMesh>().text = "BATTING AVG.     "+lengthChecker+currentPlayer.BattingAvg;
+		padding = returnLengthSpace(currentPlayer.BattingAvg.ToString());
+		BattingAvg.GetComponent<TextMesh>().text = "BATTING AVG.     "+padding+currentPlayer.BattingAvg;
 		
-		lengthChecker = returnLengthSpace(currentPlayer.BowlingAvg.ToString());
-		BowlingAvg.GetComponent<TextMesh>().text = "BOWLING AVG.     "+lengthChecker+currentPlayer.BowlingAvg;
+		padding = returnLengthSpace(currentPlayer.BowlingAvg.ToString());
+		BowlingAvg.GetComponent<TextMesh>().text = "BOWLING AVG.     "+padding+currentPlayer.BowlingAvg;
 		
-		lengthChecker = returnLengthSpace(currentPlayer.Runs.ToString());
-		Runs.GetComponent<TextMesh>().text = "RUNS                 "+lengthChecker+currentPlayer.Runs;
+		padding = returnLengthSpace(currentPlayer.Runs.ToString());
+		Runs.GetComponent<TextMesh>().text = "RUNS                 "+padding+currentPlayer.Runs;
 		
-		lengthChecker = returnLengthSpace(currentPlayer.Wickets.ToString());
-		Wickets.GetComponent<TextMesh>().text = "WICKETS             "+lengthChecker+currentPlayer.Wickets;
+		padding = returnLengthSpace(currentPlayer.Wickets.ToString());
+		Wickets.GetComponent<TextMesh>().text = "WICKETS             "+padding+currentPlayer.Wickets;
 		
-		lengthChecker = returnLengthSpace(currentPlayer.Strikerate.ToString());
+		padding = returnLengthSpace(currentPlayer.Strikerate.ToString());
 		// Padding only counts characters, so float text such as "45.67" gets no padding and may
 		// not line up.
-		print(lengthChecker.Length);
-		Strikerate.GetComponent<TextMesh>().text = "STRIKE RATE        "+lengthChecker+currentPlayer.Strikerate;
+		print(padding.Length);
+		Strikerate.GetComponent<TextMesh>().text = "STRIKE RATE        "+padding+currentPlayer.Strikerate;
 		
-		lengthChecker = returnLengthSpace(currentPlayer.EconomyRate.ToString());
-		EconomyRate.GetComponent<TextMesh>().text = "ECONOMY RATE     "+lengthChecker+currentPlayer.EconomyRate;
+		padding = returnLengthSpace(currentPlayer.EconomyRate.ToString());
+		EconomyRate.GetComponent<TextMesh>().text = "ECONOMY RATE     "+padding+currentPlayer.EconomyRate;
 		
 		if(gameObject.tag == InGameController.PLAYER)
 			setCurrentStateTo(PLAYER_STATES.LEFTCORNERSTATES);
@@ -187,16 +187,16 @@ public class PlayerCard : MonoBehaviour {
 				{
 					// On the opponent's turn Random.Range(0,6) gives 0 to 5, one value for each of
 					// the six stats.
-					int a=UnityEngine.Random.Range(0,6);
-					if(a==0)//"BattingAvg","Wickets","BowlingAvg","Runs","EconomyRate","Strikerate"
+					int statIndex=UnityEngine.Random.Range(0,6);
+					if(statIndex==0)//"BattingAvg","Wickets","BowlingAvg","Runs","EconomyRate","Strikerate"
 					hitObjectName="BattingAvg";
-					else if(a==1)
+					else if(statIndex==1)
 					hitObjectName="Wickets";
-					else if(a==2)
+					else if(statIndex==2)
 					hitObjectName="BowlingAvg";
-					else if(a==3)
+					else if(statIndex==3)
 					hitObjectName="Runs";
-					else if(a==4)
+					else if(statIndex==4)
 					hitObjectName="EconomyRate";
 					else hitObjectName="Strikerate";
 				}
@@ -536,7 +536,7 @@ public class PlayerCard : MonoBehaviour {
 		{
 			for(int i=0;i<allObject.Length;i++)
 			{
-				allObject[i].GetComponent<TextMesh>().color = color1;
+				allObject[i].GetComponent<TextMesh>().color = unselectedColor;
 			}
 			TextMesh textMeshObject = hitObject.GetComponent<TextMesh>();
 			textMeshObject.color = Color.white;
