@@ -52,7 +52,7 @@ public class PlayerCard : MonoBehaviour {
 		PlayerName.GetComponent<TextMesh>().text = currentPlayer.PlayerName;
 		
 		
-		string padding = string.Empty;
+		string padding;
 		// The padding puts short numbers right under each other: "5" gets three spaces, "45" two,
 		// "123" one, longer text none.
 		padding = returnLengthSpace(currentPlayer.BattingAvg.ToString());
@@ -538,11 +538,10 @@ public class PlayerCard : MonoBehaviour {
 			{
 				allObject[i].GetComponent<TextMesh>().color = unselectedColor;
 			}
-			TextMesh textMeshObject = hitObject.GetComponent<TextMesh>();
-			textMeshObject.color = Color.white;
+			hitObject.GetComponent<TextMesh>().color = Color.white;
 			
 			// The highlight bar keeps its x and z and moves to the height of the chosen row.
-			greenBG.transform.position = new Vector3(greenBG.transform.position.x,hitObject.gameObject.transform.position.y,greenBG.transform.position.z);
+			greenBG.position = new Vector3(greenBG.position.x,hitObject.transform.position.y,greenBG.position.z);
 			greenBG.renderer.enabled = true;
 			print("Jordan");
 			
