@@ -69,11 +69,11 @@ public class LeanTweenManager : MonoBehaviour {
 		btnRect[16] =new LTRect(0,-100,0,0);
 		btnRect[17] =new LTRect(420,-250,0,0);
 		btnRect[18] =new LTRect(960,-100,0,0);
-		// Slots 19 to 21 start at y 640, the bottom edge of the 960 by 640 layout, so they are
+		// Slots 19 to 21 start at the bottom edge of the 960 by 640 layout, so they are
 		// hidden until PLAYERWIN lifts them to 507.
-		btnRect[19] =new LTRect(286,640,119,75);
-		btnRect[20] =new LTRect(423,640,119,75);
-		btnRect[21] =new LTRect(555,640,119,75);
+		btnRect[19] =new LTRect(286,Constants.customHeight,119,75);
+		btnRect[20] =new LTRect(423,Constants.customHeight,119,75);
+		btnRect[21] =new LTRect(555,Constants.customHeight,119,75);
 		
 		// An unknown state string matches no case, so the rectangles are reset and nothing moves.
 		switch(currentState)
